@@ -58,4 +58,8 @@ namespace CustomControls
     {
         bool OverwritePrompt { get; set; }
     }
+
+    public interface IOpenFileDialogCEView : IFileDialogCEView
+    {
+    }
 }

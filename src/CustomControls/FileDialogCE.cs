@@ -11,6 +11,7 @@ namespace CustomControls
         ReadOnly,
         TextBox,
         ComboBox,
+        ComboBoxDropDownList = ComboBox,
         SaveFileDialog,
         OpenFileDialog
     }

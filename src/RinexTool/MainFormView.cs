@@ -148,6 +148,9 @@ namespace RinexTool
         {
             // disable the 'Save' option in the File Menu
             saveMenuItemEnabled = false;
+            // the closed tab and its view are gone; the next profile builds new ones
+            configControl = null;
+            tabPage = null;
         }
 
         /// <summary>
@@ -222,8 +225,8 @@ namespace RinexTool
         /// </summary>
         public void ShowConfigControlView()
         {
-            // One ConfigControlView is created and reused for the life of the form, so the close
-            // handler is attached only once.
+            // One ConfigControlView is created and reused until its tab is closed, so the close
+            // handler is attached only once per view.
             if (configControl == null)
             {
                 configControl = new ConfigControlView();
@@ -232,10 +235,9 @@ namespace RinexTool
                 configControl.Dock = System.Windows.Forms.DockStyle.Fill;
                 configControl.Visible = true;
                 configControl.CloseButtonClick += new EventHandler(configControl1_CloseButtonClick);
+                configControl.Disposed += new EventHandler(configControl1_Disposed);
             }
 			
-            // bind the controls to their Rinex DB propeties
-            configControl.propertiesControlView1_Bind();
             if (tabPage == null)
             {
                 tabPage = new TabPage();
@@ -263,6 +265,9 @@ namespace RinexTool
                 configControl.AddRowsToPropertyControl();
                 this.tabControl1.Refresh();
             }            
+
+            // bind the controls to their Rinex DB propeties
+            configControl.propertiesControlView1_Bind();
         }
 
         /// <summary>
@@ -318,7 +323,9 @@ namespace RinexTool
             // and that index throws.
             saveMenuItemEnabled = false;
             // Disposing the page also disposes the controls it holds, which raises the config
-            // control's Disposed event.
+            // control's Disposed event. Focus leaves the page first: under Mono, removing the
+            // focused page makes the tab control select a page that is gone.
+            this.ActiveControl = this.tabControl1;
             this.tabControl1.TabPages[tabControl1.SelectedIndex].Dispose();
         }
 

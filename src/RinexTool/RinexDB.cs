@@ -167,8 +167,7 @@ namespace RinexTool
             // Temp File location
             RinexToolLocation = Path.GetTempPath() + @"RinexSLX.exe";
 
-            SummaryFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), "rinex_summary.txt");
-            SummaryFile = SummaryFile.Replace(@"file:\", "");
+            SummaryFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "rinex_summary.txt");
 
             // This is the same writability check as for the header, and it empties the summary
             // file.
@@ -263,10 +262,7 @@ namespace RinexTool
         public void StartRinexConversionProcess()
         {
             //get executing assembly folder for Rinex Header file
-            string fileHeader = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), "rinex_header.txt");
-            // CodeBase is a URI. GetDirectoryName leaves a path starting with "file:\", which this
-            // Replace strips.
-            fileHeader = fileHeader.Replace(@"file:\", "");
+            string fileHeader = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "rinex_header.txt");
 
             // The empty write checks that the folder is writable. Only UnauthorizedAccessException
             // switches to the temp folder; other IO errors propagate.
@@ -870,6 +866,7 @@ namespace RinexTool
 
                 // PostProcessGPSData may replace this value at the end of the chunk.
                 this.RxType = parsedDataLine[1];
+                this.jtType = parsedDataLine[1];
             }
             else if (currentLine.StartsWith("$>JAPP"))
             {

@@ -40,6 +40,47 @@ namespace RinexTool.Tests
             return path;
         }
 
+        /// <summary>
+        /// The header lines, then five record-96 messages (one a second) of GPS satellites 3, 7
+        /// and 12, which convbin turns into observations.
+        /// </summary>
+        public static string WriteObservations(string path)
+        {
+            using (FileStream file = File.Create(path))
+            using (BinaryWriter writer = new BinaryWriter(file))
+            {
+                writer.Write(Encoding.ASCII.GetBytes(Header));
+                for (int epoch = 0; epoch < 5; epoch++)
+                {
+                    MemoryStream data = new MemoryStream();
+                    BinaryWriter record = new BinaryWriter(data);
+                    record.Write((ushort)0);
+                    record.Write((ushort)2400);
+                    record.Write(345600.0 + epoch);
+                    for (uint channel = 0; channel < 12; channel++)
+                    {
+                        uint prn = channel < 3 ? new uint[] { 3, 7, 12 }[channel] : 0;
+                        double range = prn == 0 ? 0 : 21000000.0 + prn * 1000 + epoch;
+                        record.Write(prn == 0 ? 0 : prn | 45 << 8 | 10 << 24);
+                        record.Write(prn == 0 ? 0 : 1);
+                        record.Write(range);
+                        record.Write(range);
+                    }
+                    byte[] bytes = data.ToArray();
+                    ushort sum = 0;
+                    foreach (byte b in bytes)
+                        sum += b;
+                    writer.Write(Encoding.ASCII.GetBytes("$BIN"));
+                    writer.Write((ushort)96);
+                    writer.Write((ushort)bytes.Length);
+                    writer.Write(bytes);
+                    writer.Write(sum);
+                    writer.Write(Encoding.ASCII.GetBytes("\r\n"));
+                }
+            }
+            return path;
+        }
+
         public static RinexDB FreshDb()
         {
             RinexDB db = RinexDB.Instance;

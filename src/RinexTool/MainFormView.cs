@@ -238,6 +238,8 @@ namespace RinexTool
                 configControl.Disposed += new EventHandler(configControl1_Disposed);
             }
 			
+            // bind the controls to their Rinex DB propeties
+            configControl.propertiesControlView1_Bind();
             if (tabPage == null)
             {
                 tabPage = new TabPage();
@@ -263,11 +265,9 @@ namespace RinexTool
                 // Rebuilding the rows applies the file-dependent frequency and Glonass rows for
                 // the newly selected binary file.
                 configControl.AddRowsToPropertyControl();
+                configControl.propertiesControlView1_Bind();
                 this.tabControl1.Refresh();
             }            
-
-            // bind the controls to their Rinex DB propeties
-            configControl.propertiesControlView1_Bind();
         }
 
         /// <summary>

@@ -668,7 +668,7 @@ namespace RinexTool
                 {
                     cLine += Encoding.Default.GetString(binarydata, 0, bytesRead);
 
-                    int ch = cLine.IndexOf("\r\n");
+                    int ch = cLine.IndexOf("\r\n", StringComparison.Ordinal);
 
                     // Interpret current GPS line
                     while (ch > -1)
@@ -688,7 +688,7 @@ namespace RinexTool
 
                         ProcessGPSData(currentLine);
                         cLine = cLine.Substring(ch + 2);  // remove current command line from the input string
-                        ch = cLine.IndexOf("\r\n");
+                        ch = cLine.IndexOf("\r\n", StringComparison.Ordinal);
                     }
                     PostProcessGPSData();
                 }

@@ -27,6 +27,24 @@ namespace RinexTool.Tests
         }
 
         [Fact]
+        public void LinesAfterACarriageReturnFollowedByACombiningMarkAreStillRead()
+        {
+            string path = Path.Combine(folder, "pond.bin");
+            byte[] head = System.Text.Encoding.ASCII.GetBytes("$>JI,7654321,A,B,C,D,E,3.1Xy07\r\n$>JSITERECORD,POND,0.500,x,x,HEMA42           NONE\r\n$BIN");
+            byte[] record = { 96, 0, 4, 0, 0x0D, 0xCC, 0xB3, 0x78 };
+            byte[] tail = System.Text.Encoding.ASCII.GetBytes("\r\n$GPGGA,101010,1015.000,N,02030.000,E,1,08,0.9,10.0,M,5.0,M,,*47\r\n");
+            File.WriteAllBytes(path, head.Concat(record).Concat(tail).ToArray());
+
+            db.ReadInBinaryFile(path);
+
+            Assert.Equal("POND", db.SiteName);
+            Assert.Equal("10.2500000000", db.ApproxLatitude);
+            Assert.Equal("20.5000000000", db.ApproxLongitude);
+            Assert.Equal("15.0000", db.ApproxHeight);
+            Assert.True(db.ContainsBin96);
+        }
+
+        [Fact]
         public void NmeaCoordinatesBecomeSignedDecimalDegrees()
         {
             Assert.Equal(48.1173, db.ConvertLatToDD("4807.038", "N"), 6);

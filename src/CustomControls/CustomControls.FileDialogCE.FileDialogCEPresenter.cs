@@ -79,7 +79,7 @@ namespace CustomControls
             {
                 aNode = new TreeNode(subDir.Name);
                 aNode.Tag = subDir;
-                subSubDirs = subDir.GetDirectories();
+                subSubDirs = ReadableDirectories(subDir);
                 if (subSubDirs.Length != 0)
                 {
                     GetDirectories(subSubDirs, aNode);
@@ -91,6 +91,26 @@ namespace CustomControls
                     initialDirectoryNode = aNode;
                 }
                 nodeToAddTo.Nodes.Add(aNode);
+            }
+        }
+
+        /// <summary>
+        /// The folder's subfolders, or none when the folder can't be read or is gone, so that such
+        /// a folder shows in the tree without children.
+        /// </summary>
+        private static DirectoryInfo[] ReadableDirectories(DirectoryInfo folder)
+        {
+            try
+            {
+                return folder.GetDirectories();
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return new DirectoryInfo[0];
+            }
+            catch (DirectoryNotFoundException)
+            {
+                return new DirectoryInfo[0];
             }
         }
 
@@ -136,7 +156,7 @@ namespace CustomControls
                 nodeCurrent = (TreeNode)parentNode.Nodes[i];
                 if (nodeCurrent.Nodes.Count == 0)
                 {
-                    subDirs = ((DirectoryInfo)nodeCurrent.Tag).GetDirectories();                    
+                    subDirs = ReadableDirectories((DirectoryInfo)nodeCurrent.Tag);
                     if (subDirs.Length!=0)
                     {
                         GetDirectories(subDirs, nodeCurrent);
@@ -171,52 +191,64 @@ namespace CustomControls
             }
 
 
-            //Load Folders
-            foreach (DirectoryInfo subFolder in folder.GetDirectories())
+            // A folder that can't be read, or was removed since the tree was built, lists no entries
+            // of its own.
+            try
             {
-                item = new ListViewItem(subFolder.Name);
-                item.ImageIndex = 0; //Folder Bitmap
-
-                //Sub-Items
-                subItems = new ListViewItem.ListViewSubItem[2];
-                subItems[0] = new ListViewItem.ListViewSubItem();
-                subItems[1] = new ListViewItem.ListViewSubItem();
-                subItems[0].Text = subFolder.LastWriteTime.ToShortDateString() + " "
-                    + subFolder.LastWriteTime.ToShortTimeString();
-                subItems[1].Text = "Directory";
-
-                foreach (ListViewItem.ListViewSubItem subItem in subItems)
-                    item.SubItems.Add(subItem);
-
-                view.listView1_Items.Add(item);
-            }
-
-            //Load Files to listView box
-            string[] filters;
-            foreach (System.IO.FileInfo file in folder.GetFiles())
-            {
-                
-                filters = view.Filter.Split('|');
-                // Keeps files whose name ends with the pattern after removing '*' and '.'.
-                // Example: "*.txt" gives "txt"; "*.*" gives "", which every name ends with.
-                if (file.Name.EndsWith(filters[view.FilterIndex * 2 + 1].Replace("*", "").Replace(".", "")))
+                //Load Folders
+                foreach (DirectoryInfo subFolder in folder.GetDirectories())
                 {
-                    item = new ListViewItem(file.Name);
-                    item.ImageIndex = 1; //File Bitmap
+                    item = new ListViewItem(subFolder.Name);
+                    item.ImageIndex = 0; //Folder Bitmap
+
                     //Sub-Items
                     subItems = new ListViewItem.ListViewSubItem[2];
                     subItems[0] = new ListViewItem.ListViewSubItem();
                     subItems[1] = new ListViewItem.ListViewSubItem();
-                    subItems[0].Text = file.LastWriteTime.ToShortDateString() + " "
-                        + file.LastWriteTime.ToShortTimeString();
-                    subItems[1].Text = "File";
-
+                    subItems[0].Text = subFolder.LastWriteTime.ToShortDateString() + " "
+                        + subFolder.LastWriteTime.ToShortTimeString();
+                    subItems[1].Text = "Directory";
 
                     foreach (ListViewItem.ListViewSubItem subItem in subItems)
                         item.SubItems.Add(subItem);
 
                     view.listView1_Items.Add(item);
                 }
+
+                //Load Files to listView box
+                string[] filters;
+                foreach (System.IO.FileInfo file in folder.GetFiles())
+                {
+                
+                    filters = view.Filter.Split('|');
+                    // Keeps files whose name ends with the pattern after removing '*' and a final
+                    // '.', in any case. Example: "*.txt" gives ".txt"; "*.*" gives "", which every
+                    // name ends with.
+                    if (file.Name.EndsWith(filters[view.FilterIndex * 2 + 1].Replace("*", "").TrimEnd('.'), StringComparison.OrdinalIgnoreCase))
+                    {
+                        item = new ListViewItem(file.Name);
+                        item.ImageIndex = 1; //File Bitmap
+                        //Sub-Items
+                        subItems = new ListViewItem.ListViewSubItem[2];
+                        subItems[0] = new ListViewItem.ListViewSubItem();
+                        subItems[1] = new ListViewItem.ListViewSubItem();
+                        subItems[0].Text = file.LastWriteTime.ToShortDateString() + " "
+                            + file.LastWriteTime.ToShortTimeString();
+                        subItems[1].Text = "File";
+
+
+                        foreach (ListViewItem.ListViewSubItem subItem in subItems)
+                            item.SubItems.Add(subItem);
+
+                        view.listView1_Items.Add(item);
+                    }
+                }
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
+            catch (DirectoryNotFoundException)
+            {
             }
 
             //Set Column Widths
@@ -263,14 +295,16 @@ namespace CustomControls
                     {
                         tn.Nodes[i].Expand();
                     }
-                    if (tn.Parent != null)
+                    // The folder is found by name: the list is read from disk at each selection,
+                    // the tree's children when the dialog loaded.
+                    string name = view.listView1_Items[view.listView1_SelectedIndex].Text;
+                    foreach (TreeNode child in tn.Nodes)
                     {
-                        //Must take into consideration the .. directory item
-                        view.treeView1_SelectedNode = view.treeView1_SelectedNode.Nodes[view.listView1_SelectedIndex - 1];
-                    }
-                    else
-                    {
-                        view.treeView1_SelectedNode = view.treeView1_SelectedNode.Nodes[view.listView1_SelectedIndex];
+                        if (child.Text == name)
+                        {
+                            view.treeView1_SelectedNode = child;
+                            break;
+                        }
                     }
                     view.treeView1_Focus();
                 }

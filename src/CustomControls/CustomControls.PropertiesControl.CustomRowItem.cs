@@ -58,13 +58,13 @@ namespace CustomControls
             get
             {
                 // A null MemberName also counts as bound here, and GetProperty with null throws. A
-                // null property value makes ToString throw.
+                // null property value reads as "".
                 if (src != null && MemberName != "")
                 {
                     Type t = src.GetType();
                     PropertyInfo info = t.GetProperty(MemberName);
                     object value = info.GetValue(src, null);
-                    return (value.ToString());
+                    return (Convert.ToString(value));
                 }
                 else
                 {

@@ -15,10 +15,15 @@ namespace CustomControls
 
         /// <summary>
         /// Builds the full path from the selected folder node and the typed name; doubled
-        /// backslashes from the root node's name are collapsed.
+        /// backslashes from the root node's name are collapsed. Without a typed name the dialog
+        /// stays open.
         /// </summary>
         void view_menuItem1Click(object sender, EventArgs e)
         {
+            if (view.textBox1_Text == "")
+            {
+                return;
+            }
             view.FileName = view.treeView1_SelectedNode.FullPath.Replace("\\\\","\\") + "\\" + view.textBox1_Text;
 
             if (view.OverwritePrompt == true)

@@ -63,6 +63,37 @@ namespace RinexTool.Tests
         }
 
         [Fact]
+        public void TheFilterKeepsTheExtensionInAnyCaseAndNotANameThatOnlyEndsLikeIt()
+        {
+            File.WriteAllText(Path.Combine("\\", "NOTES.TXT"), "");
+            File.WriteAllText(Path.Combine("\\", "notatxt"), "");
+            OpenFileDialogCEView dialog = new OpenFileDialogCEView();
+            dialog.Filter = "Text files (*.txt)|*.txt";
+            dialog.Show();
+
+            Assert.Equal(new[] { "NOTES.TXT", "logs", "readme.txt" }, Ui.Column(Ui.Field<ListView>(dialog, "listView1"), 0).OrderBy(n => n, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void AFolderThatCantBeReadShowsWithoutEntries()
+        {
+            Directory.CreateDirectory(Path.Combine("\\", "locked", "inner"));
+            Ui.chmod(Path.Combine("\\", "locked"), 0);
+            OpenFileDialogCEView dialog = new OpenFileDialogCEView();
+            ListView list = Ui.Field<ListView>(dialog, "listView1");
+
+            Ui.AsNobody(delegate
+            {
+                dialog.Show();
+                Assert.Contains("locked", Ui.Column(list, 0));
+                Ui.Activate(list, "locked");
+            });
+
+            Assert.Equal(new[] { ".." }, Ui.Column(list, 0));
+            Assert.Equal(@"\locked", dialog.textBox2_Text);
+        }
+
+        [Fact]
         public void OpenDialogWithCheckFileExistsAcceptsAFileThatExists()
         {
             OpenFileDialogCEView dialog = new OpenFileDialogCEView();

@@ -60,6 +60,21 @@ namespace RinexTool.Tests
         }
 
         [Fact]
+        public void AnUnsetPropertyShowsEmptyAndTakesAnEdit()
+        {
+            station.Name = null;
+            grid.UpdateRows();
+            Assert.Equal("", list.Items[0].SubItems[1].Text);
+
+            list.Items[0].Selected = true;
+            Assert.Equal("", grid.textBox1_Text);
+            grid.textBox1_Text = "ROOF";
+            list.SelectedIndices.Clear();
+
+            Assert.Equal("ROOF", station.Name);
+        }
+
+        [Fact]
         public void EscapeRestoresTheStoredValueAndWritesNothing()
         {
             list.Items[0].Selected = true;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace RinexTool.Tests
@@ -31,6 +32,29 @@ namespace RinexTool.Tests
         public static string[] Column(ListView list, int column)
         {
             return list.Items.Cast<ListViewItem>().Select(i => i.SubItems[column].Text).ToArray();
+        }
+
+        [DllImport("libc")]
+        static extern int setfsuid(int uid);
+
+        [DllImport("libc")]
+        public static extern int chmod(string path, int mode);
+
+        /// <summary>
+        /// Runs the action with this thread's file access checked as the user nobody, so that a
+        /// run as root meets an unreadable folder or a read-only file as a user does.
+        /// </summary>
+        public static void AsNobody(Action action)
+        {
+            int previous = setfsuid(65534);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                setfsuid(previous);
+            }
         }
 
         public static void Activate(ListView list, string text)

@@ -114,6 +114,9 @@ namespace RinexTool
             {
                 summForm.Close();
             }
+            // A closed dialog is not disposed by Close; disposing it detaches its presenter from
+            // RinexDB's events.
+            summForm.Dispose();
         }
 
         /// <summary>

@@ -168,6 +168,7 @@ namespace RinexTool
         {            
             AboutFormView aboutForm = new AboutFormView();
             aboutForm.ShowDialog();
+            aboutForm.Dispose();
         }
 
     }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using System.IO;
@@ -305,8 +306,8 @@ namespace RinexTool
                 //Set data rate
                 try
                 {
-                    double dRate = Convert.ToDouble(DataRate);
-                    sOptionExec = "-N" + (1.0 / dRate).ToString() + " ";
+                    double dRate = Convert.ToDouble(DataRate, CultureInfo.InvariantCulture);
+                    sOptionExec = "-N" + (1.0 / dRate).ToString(CultureInfo.InvariantCulture) + " ";
                 }
                 catch
                 {
@@ -425,8 +426,8 @@ namespace RinexTool
         /// <summary>
         /// Process.Exited is raised on a thread-pool thread because no SynchronizingObject is set.
         /// The summary update and RinexConversionComplete therefore run off the UI thread.
-        /// RinexConverting is cleared only after this file's summary is appended, so the waiting
-        /// loop starts the next file after that.
+        /// RinexConverting is cleared only after this file's summary is appended and the count
+        /// is read, so the waiting loop starts the next file after that.
         /// </summary>
         void RinexProcess_Exited(object sender, EventArgs e)
         {
@@ -435,16 +436,16 @@ namespace RinexTool
             // we need to read in the RINEX Summary File information if it exists
             ReadInRinexSummary(SummaryFile);
 
-            this.RinexConverting = false;
-
             if (iFilesRemaining <= 0)
             {
+                this.RinexConverting = false;
                 RemoveRinexExecutible();
                 OnRinexConversionComplete();
             }
             else
             {
                 this.SummaryFileContents += "\r\n\r\n";
+                this.RinexConverting = false;
                 return;
             }
         }
@@ -646,7 +647,7 @@ namespace RinexTool
 
                 FileStream FileSt;      // BINARY FILE Pointer
                 BinaryReader BR;
-                FileSt = new FileStream(filepath, FileMode.Open);
+                FileSt = new FileStream(filepath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 BR = new BinaryReader(FileSt, System.Text.Encoding.Default);
 
                 int iCount = 0;
@@ -662,38 +663,45 @@ namespace RinexTool
                 jtType = "";
                 jversonType = "";
 
-                // iCount stays 0, so every read refills the buffer from its start and only
-                // bytesRead bytes are decoded.
-                while ((bytesRead = BR.Read(binarydata, iCount, cl)) > 0)
+                // The log is closed in finally, so a record that throws does not leave it open.
+                try
                 {
-                    cLine += Encoding.Default.GetString(binarydata, 0, bytesRead);
-
-                    int ch = cLine.IndexOf("\r\n", StringComparison.Ordinal);
-
-                    // Interpret current GPS line
-                    while (ch > -1)
+                    // iCount stays 0, so every read refills the buffer from its start and only
+                    // bytesRead bytes are decoded.
+                    while ((bytesRead = BR.Read(binarydata, iCount, cl)) > 0)
                     {
-                        string currentLine = cLine.Substring(0, ch + 2).Trim();
+                        cLine += Encoding.Default.GetString(binarydata, 0, bytesRead);
 
-                        // skip date time string
-                        if (currentLine.StartsWith("<DateTime>"))
+                        int ch = cLine.IndexOf("\r\n", StringComparison.Ordinal);
+
+                        // Interpret current GPS line
+                        while (ch > -1)
                         {
-                            // find string at end of datetime
-                            int index = currentLine.IndexOf("</DateTime>,");
-                            // "</DateTime>," is 12 characters long, so index + 12 is the first
-                            // character after the comma. The rest of the line is then handled as
-                            // an ordinary record.
-                            currentLine = currentLine.Substring(index + 12);
-                        }
+                            string currentLine = cLine.Substring(0, ch + 2).Trim();
 
-                        ProcessGPSData(currentLine);
-                        cLine = cLine.Substring(ch + 2);  // remove current command line from the input string
-                        ch = cLine.IndexOf("\r\n", StringComparison.Ordinal);
+                            // skip date time string
+                            if (currentLine.StartsWith("<DateTime>"))
+                            {
+                                // find string at end of datetime
+                                int index = currentLine.IndexOf("</DateTime>,");
+                                // "</DateTime>," is 12 characters long, so index + 12 is the first
+                                // character after the comma. The rest of the line is then handled as
+                                // an ordinary record.
+                                currentLine = currentLine.Substring(index + 12);
+                            }
+
+                            ProcessGPSData(currentLine);
+                            cLine = cLine.Substring(ch + 2);  // remove current command line from the input string
+                            ch = cLine.IndexOf("\r\n", StringComparison.Ordinal);
+                        }
+                        PostProcessGPSData();
                     }
-                    PostProcessGPSData();
                 }
-                BR.Close();
-                FileSt.Close();
+                finally
+                {
+                    BR.Close();
+                    FileSt.Close();
+                }
 
             }
         }
@@ -828,8 +836,8 @@ namespace RinexTool
                     // file wins. An empty latitude field yields "0.0000000000". Index errors from
                     // short sentences land in the catch. The box appears at most once per instance
                     // because MessageBoxShown is never reset.
-                    ApproxLatitude = ConvertLatToDD(parsedDataLine[2], parsedDataLine[3]).ToString("0.0000000000");
-                    ApproxLongitude = ConvertLongToDD(parsedDataLine[4], parsedDataLine[5]).ToString("0.0000000000");
+                    ApproxLatitude = ConvertLatToDD(parsedDataLine[2], parsedDataLine[3]).ToString("0.0000000000", CultureInfo.InvariantCulture);
+                    ApproxLongitude = ConvertLongToDD(parsedDataLine[4], parsedDataLine[5]).ToString("0.0000000000", CultureInfo.InvariantCulture);
 
                     // Ellipsoid Height = geoidal height + Orthometric Height.
                     if (parsedDataLine[9] != null && parsedDataLine[9] != "" && parsedDataLine[11] != null && parsedDataLine[11] != "")
@@ -837,7 +845,7 @@ namespace RinexTool
                         // Field 9 is the altitude and field 11 the geoid separation, e.g. 545.4 +
                         // 46.9 gives "592.3000". If either field is empty, the previous height is
                         // kept.
-                        ApproxHeight = (Convert.ToDouble(parsedDataLine[9]) + Convert.ToDouble(parsedDataLine[11])).ToString("0.0000");
+                        ApproxHeight = (Convert.ToDouble(parsedDataLine[9], CultureInfo.InvariantCulture) + Convert.ToDouble(parsedDataLine[11], CultureInfo.InvariantCulture)).ToString("0.0000", CultureInfo.InvariantCulture);
                     }
                 }
                 catch (Exception e)
@@ -921,9 +929,9 @@ namespace RinexTool
 
             if (latitude != null && latitude != "")
             {
-                latitude = string.Format("{0:0000.000000000}", double.Parse(latitude));
-                double x = double.Parse(latitude.Substring(0, 2));
-                double y = double.Parse(latitude.Substring(2));
+                latitude = string.Format(CultureInfo.InvariantCulture, "{0:0000.000000000}", double.Parse(latitude, CultureInfo.InvariantCulture));
+                double x = double.Parse(latitude.Substring(0, 2), CultureInfo.InvariantCulture);
+                double y = double.Parse(latitude.Substring(2), CultureInfo.InvariantCulture);
 
                 fLat = x + (y / 60.0);
 
@@ -954,9 +962,9 @@ namespace RinexTool
 
             if (longitude != null && longitude != "")
             {
-                longitude = string.Format("{0:00000.000000000}", double.Parse(longitude));
-                double a = double.Parse(longitude.Substring(0, 3));
-                double b = double.Parse(longitude.Substring(3));
+                longitude = string.Format(CultureInfo.InvariantCulture, "{0:00000.000000000}", double.Parse(longitude, CultureInfo.InvariantCulture));
+                double a = double.Parse(longitude.Substring(0, 3), CultureInfo.InvariantCulture);
+                double b = double.Parse(longitude.Substring(3), CultureInfo.InvariantCulture);
 
                 fLong = a + (b / 60.0);
 
@@ -981,8 +989,8 @@ namespace RinexTool
         /// Expects Rows/Row elements, each with a Name matching a public property and a Value. Only
         /// string and bool properties are set, and a bool is true only for "true" in any case. With
         /// XmlResolver null, no external resources are fetched. A Name matching no property leaves
-        /// property null, so the next Value throws. The catch swallows that, and the rest of the
-        /// file is skipped.
+        /// property null, and that row's Value is skipped. Any other error is swallowed by the
+        /// catch, and the rest of the file is skipped.
         /// </summary>
         public void ReadInXmlFromFile(string filename)
         {
@@ -1001,7 +1009,7 @@ namespace RinexTool
                             reader.Read();
                             property = this.GetType().GetProperty(reader.Value);
                         }
-                        else if (reader.Name == "Value")
+                        else if (reader.Name == "Value" && property != null)
                         {
                             reader.Read();
                             if (property.PropertyType.FullName == "System.String")
@@ -1042,9 +1050,10 @@ namespace RinexTool
 
         /// <summary>
         /// Saves every public string or bool property, including SummaryFileContents, DataChanged
-        /// and the ContainsBin flags. A null string value throws at ToString; the catch then skips
-        /// the remaining properties, but the document is still closed. GetProperties guarantees no
-        /// order, so the row order, and with it the load-time overrides, is not fixed.
+        /// and the ContainsBin flags; a null string is saved as "". On any other error the catch
+        /// skips the remaining properties, but the document is still closed. GetProperties
+        /// guarantees no order, so the row order, and with it the load-time overrides, is not
+        /// fixed.
         /// </summary>
         public void WriteOutDbToXmlFile(string filename)
         {
@@ -1067,7 +1076,7 @@ namespace RinexTool
                         writer.WriteWhitespace("\n");
                         writer.WriteElementString("Name", properties[i].Name);  // write variable name 
                         writer.WriteWhitespace("\n");
-                        writer.WriteElementString("Value", properties[i].GetValue(this, null).ToString()); // write variable value
+                        writer.WriteElementString("Value", Convert.ToString(properties[i].GetValue(this, null))); // write variable value
                         writer.WriteWhitespace("\n");
                         writer.WriteEndElement();
                         writer.WriteWhitespace("\n");

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using CustomControls;
 using Xunit;
 
@@ -24,6 +26,36 @@ namespace RinexTool.Tests
             db.BinaryFile = Logs.Write(Path.Combine(folder, "rx.bin"), lines);
 
             Assert.Equal(receiverType, db.RxType);
+        }
+
+        [Fact]
+        public void AReadOnlyLogIsRead()
+        {
+            string path = Logs.Write(Path.Combine(folder, "site1.bin"), Logs.Header);
+            File.SetAttributes(path, FileAttributes.ReadOnly);
+
+            Ui.AsNobody(delegate { db.BinaryFile = path; });
+
+            Assert.Equal("ROOF", db.SiteName);
+        }
+
+        [Fact]
+        public void ThePositionIsReadWithADecimalPointInACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                db.BinaryFile = Logs.Write(Path.Combine(folder, "site1.bin"), Logs.Header);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Equal("48.1173000000", db.ApproxLatitude);
+            Assert.Equal("11.5166666667", db.ApproxLongitude);
+            Assert.Equal("592.3000", db.ApproxHeight);
         }
 
         [Fact]

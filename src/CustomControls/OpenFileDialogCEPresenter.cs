@@ -49,8 +49,12 @@ namespace CustomControls
             }
             else
             {   // (view.CheckFileExists == false)
-                view.DialogResult = DialogResult.OK;
-                view.Close();
+                // As in the save dialog, without a typed name the dialog stays open.
+                if (view.textBox1_Text != "")
+                {
+                    view.DialogResult = DialogResult.OK;
+                    view.Close();
+                }
             }
         }
     }

@@ -148,12 +148,11 @@ namespace CustomControls
         void view_treeView1BeforeExpand(object sender, TreeViewCancelEventArgs e)
         {
             TreeNode parentNode = e.Node;
-            DirectoryInfo subDir =(DirectoryInfo)parentNode.Tag;
             TreeNode nodeCurrent;
             DirectoryInfo[] subDirs;
             for (int i = 0; i < parentNode.Nodes.Count; i++)
             {
-                nodeCurrent = (TreeNode)parentNode.Nodes[i];
+                nodeCurrent = parentNode.Nodes[i];
                 if (nodeCurrent.Nodes.Count == 0)
                 {
                     subDirs = ReadableDirectories((DirectoryInfo)nodeCurrent.Tag);

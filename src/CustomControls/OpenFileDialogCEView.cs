@@ -4,8 +4,7 @@ namespace CustomControls
 	{
 		public OpenFileDialogCEView()
 		{
-			IOpenFileDialogCEView view = this;
-			new OpenFileDialogCEPresenter(view);
+			new OpenFileDialogCEPresenter(this);
 			
 			menuItem1_Text = "Open";
 			FormTitle = "Open File";

@@ -8,8 +8,7 @@ namespace CustomControls
 		/// </summary>
 		public SaveFileDialogCEView()
 		{
-			ISaveFileDialogCEView view = this;
-			new SaveFileDialogCEPresenter(view);
+			new SaveFileDialogCEPresenter(this);
 			
 			menuItem1_Text = "Save";
 			FormTitle = "Save File";

@@ -20,8 +20,7 @@ namespace RinexTool
             label1.Text = Application.ProductName;
             label2.Text = "Version " + GetType().Assembly.GetName().Version;
 
-            IAboutFormView view = this;
-            new AboutFormPresenter(view);
+            new AboutFormPresenter(this);
         }
 
         #region Windows Form Designer generated code

@@ -47,10 +47,9 @@ namespace RinexTool
         /// </summary>
         public ConfigControlView()
         {
-            IConfigControlView iView = (IConfigControlView)this;
             // The presenter is not stored here; it stays alive only through the handlers it
             // subscribes on this view, so it must be created before any of these events can fire.
-            new ConfigFormPresenter(iView);
+            new ConfigFormPresenter(this);
             
             this.button3.Click          += new System.EventHandler(this.button3_Click);
             this.buttonClose.Click      += new System.EventHandler(this.buttonClose_Click);

@@ -64,9 +64,8 @@ namespace RinexTool
         /// </summary>
         public MainFormView()
         {
-            IMainFormView iView = (IMainFormView)this;
             // The presenter is kept alive only by the event subscriptions it makes on this view.
-            new MainFormPresenter(iView);
+            new MainFormPresenter(this);
 
             this.menuItem3.Click += new EventHandler(this.aboutMenuItem_Click);
             this.menuItem4.Click += new EventHandler(this.newProfileItem_Click);

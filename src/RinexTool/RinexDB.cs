@@ -293,15 +293,8 @@ namespace RinexTool
                 // get rinex header -- needs header file for every data file
                 // convert to rinex
 
-                string RinexExe = RinexToolLocation;
-
-                string sLatExec, sLongExec, sHeightExec;
                 string sOptionExec = "";
                 string sFileExec = "";
-
-                sLatExec = ApproxLatitude;
-                sLongExec = ApproxLongitude;
-                sHeightExec = ApproxHeight;
 
                 //Set data rate
                 try
@@ -317,7 +310,7 @@ namespace RinexTool
 
                 // The position is passed as stored. If no GGA sentence was read the option is just
                 // "-L,,".
-                sOptionExec += "-B -L" + sLatExec + "," + sLongExec + "," + sHeightExec + " -H" + "\"" + fileHeader + "\"";
+                sOptionExec += "-B -L" + ApproxLatitude + "," + ApproxLongitude + "," + ApproxHeight + " -H" + "\"" + fileHeader + "\"";
                 sOptionExec += " -S" + "\"" + SummaryFile + "\"";
                 if (this.L1L2Mode == "L1 ONLY")
                 {
@@ -395,7 +388,7 @@ namespace RinexTool
                     // cleared and the loop never ends.
                     this.RinexConverting = true;
                     RinexProcess = new Process();
-                    RinexProcess.StartInfo.FileName = RinexExe;
+                    RinexProcess.StartInfo.FileName = RinexToolLocation;
                     RinexProcess.StartInfo.Arguments = sOptionExec + sFileExec;
                     RinexProcess.StartInfo.UseShellExecute = false;
                     RinexProcess.EnableRaisingEvents = true;

@@ -87,10 +87,9 @@ namespace RinexTool
 		
 		public StartFormView()
 		{
-			IStartFormView view = this;
 			// The presenter subscribes to this view's events in its own constructor; nothing else
 			// keeps a reference to it.
-			new StartFormPresenter(view);
+			new StartFormPresenter(this);
 			
 			button1.Click += new EventHandler(button1_Click);
 			button2.Click += new EventHandler(button2_Click);

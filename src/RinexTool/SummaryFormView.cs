@@ -36,10 +36,9 @@ namespace RinexTool
         /// </summary>
         public SummaryFormView()
         {
-            ISummaryFormView iView = (ISummaryFormView)this;
             // The presenter is kept alive only through the events it subscribes on this form, so
             // it is created before the buttons and timer are wired.
-            new SummaryFormPresenter(iView);
+            new SummaryFormPresenter(this);
 
             button1.Click           += new System.EventHandler(this.button1_Click);     // Commence processing button click
             buttonStop.Click        += new System.EventHandler(this.buttonStop_Click);  // Cancel processing button click

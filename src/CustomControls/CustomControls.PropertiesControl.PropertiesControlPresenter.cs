@@ -29,18 +29,18 @@ namespace CustomControls
             // Assumes a cell is being edited; with both edit indexes at -1 this indexing throws.
             if (view.Rows[EditRowIndex].Items[EditColumnIndex].Editable == EditMode.OpenFileDialog)
             {
-                OpenFileDialog x = new OpenFileDialog();
-                x.Filter = "All files (*.*)|*.*";
+                OpenFileDialog openFileDialog = new OpenFileDialog();
+                openFileDialog.Filter = "All files (*.*)|*.*";
                 // The dialog opens in the process current directory, which a successful pick below
                 // moves, so the next browse starts where the last file was found.
-                x.InitialDirectory = Directory.GetCurrentDirectory();
+                openFileDialog.InitialDirectory = Directory.GetCurrentDirectory();
 
-                if (x.ShowDialog() == DialogResult.OK)
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     //Set Text Box
-                    view.textBox1_Text = x.FileName;
+                    view.textBox1_Text = openFileDialog.FileName;
                     //Update default location
-                    Directory.SetCurrentDirectory(Path.GetDirectoryName(x.FileName));
+                    Directory.SetCurrentDirectory(Path.GetDirectoryName(openFileDialog.FileName));
                 }
                 view.textBox1_Focus();
                 //Force Update of Row Item to reflect new binary file selected
@@ -49,18 +49,18 @@ namespace CustomControls
 
             if (view.Rows[EditRowIndex].Items[EditColumnIndex].Editable == EditMode.SaveFileDialog)
             {
-                SaveFileDialog x = new SaveFileDialog();
-                x.Filter = "All files (*.*)|*.*";
+                SaveFileDialog saveFileDialog = new SaveFileDialog();
+                saveFileDialog.Filter = "All files (*.*)|*.*";
                 // Seeds the save dialog with the cell's current path so the user edits rather than
                 // retypes it.
-                x.FileName = view.textBox1_Text;
+                saveFileDialog.FileName = view.textBox1_Text;
 
-                if (x.ShowDialog() == DialogResult.OK)
+                if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {                    
                     //Set Text Box
-                    view.textBox1_Text = x.FileName;
+                    view.textBox1_Text = saveFileDialog.FileName;
                     //Update default location
-                    Directory.SetCurrentDirectory(Path.GetDirectoryName(x.FileName));
+                    Directory.SetCurrentDirectory(Path.GetDirectoryName(saveFileDialog.FileName));
                 }
                 // Unlike the open branch, the chosen name is not written to the row here; that
                 // happens when the text box later loses focus or the selection is cleared.

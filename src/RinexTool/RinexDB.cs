@@ -635,15 +635,15 @@ namespace RinexTool
 
             if (File.Exists(filepath))
             {
-                int cl = 2048;
-                byte[] binarydata = new byte[cl];
+                int chunkSize = 2048;
+                byte[] binarydata = new byte[chunkSize];
 
                 FileStream FileSt;      // BINARY FILE Pointer
                 BinaryReader BR;
                 FileSt = new FileStream(filepath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 BR = new BinaryReader(FileSt, System.Text.Encoding.Default);
 
-                int iCount = 0;
+                int offset = 0;
                 int bytesRead;
 
                 string cLine = "";    // Define a local string.
@@ -659,18 +659,18 @@ namespace RinexTool
                 // The log is closed in finally, so a record that throws does not leave it open.
                 try
                 {
-                    // iCount stays 0, so every read refills the buffer from its start and only
+                    // offset stays 0, so every read refills the buffer from its start and only
                     // bytesRead bytes are decoded.
-                    while ((bytesRead = BR.Read(binarydata, iCount, cl)) > 0)
+                    while ((bytesRead = BR.Read(binarydata, offset, chunkSize)) > 0)
                     {
                         cLine += Encoding.Default.GetString(binarydata, 0, bytesRead);
 
-                        int ch = cLine.IndexOf("\r\n", StringComparison.Ordinal);
+                        int lineEnd = cLine.IndexOf("\r\n", StringComparison.Ordinal);
 
                         // Interpret current GPS line
-                        while (ch > -1)
+                        while (lineEnd > -1)
                         {
-                            string currentLine = cLine.Substring(0, ch + 2).Trim();
+                            string currentLine = cLine.Substring(0, lineEnd + 2).Trim();
 
                             // skip date time string
                             if (currentLine.StartsWith("<DateTime>"))
@@ -684,8 +684,8 @@ namespace RinexTool
                             }
 
                             ProcessGPSData(currentLine);
-                            cLine = cLine.Substring(ch + 2);  // remove current command line from the input string
-                            ch = cLine.IndexOf("\r\n", StringComparison.Ordinal);
+                            cLine = cLine.Substring(lineEnd + 2);  // remove current command line from the input string
+                            lineEnd = cLine.IndexOf("\r\n", StringComparison.Ordinal);
                         }
                         PostProcessGPSData();
                     }
@@ -923,10 +923,10 @@ namespace RinexTool
             if (latitude != null && latitude != "")
             {
                 latitude = string.Format(CultureInfo.InvariantCulture, "{0:0000.000000000}", double.Parse(latitude, CultureInfo.InvariantCulture));
-                double x = double.Parse(latitude.Substring(0, 2), CultureInfo.InvariantCulture);
-                double y = double.Parse(latitude.Substring(2), CultureInfo.InvariantCulture);
+                double degrees = double.Parse(latitude.Substring(0, 2), CultureInfo.InvariantCulture);
+                double minutes = double.Parse(latitude.Substring(2), CultureInfo.InvariantCulture);
 
-                fLat = x + (y / 60.0);
+                fLat = degrees + (minutes / 60.0);
 
                 if (letterNS == "S")
                 {
@@ -956,10 +956,10 @@ namespace RinexTool
             if (longitude != null && longitude != "")
             {
                 longitude = string.Format(CultureInfo.InvariantCulture, "{0:00000.000000000}", double.Parse(longitude, CultureInfo.InvariantCulture));
-                double a = double.Parse(longitude.Substring(0, 3), CultureInfo.InvariantCulture);
-                double b = double.Parse(longitude.Substring(3), CultureInfo.InvariantCulture);
+                double degrees = double.Parse(longitude.Substring(0, 3), CultureInfo.InvariantCulture);
+                double minutes = double.Parse(longitude.Substring(3), CultureInfo.InvariantCulture);
 
-                fLong = a + (b / 60.0);
+                fLong = degrees + (minutes / 60.0);
 
                 if (letterEW == "W")
                 {

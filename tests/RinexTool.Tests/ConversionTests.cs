@@ -6,7 +6,8 @@ using Xunit;
 namespace RinexTool.Tests
 {
     /// <summary>
-    /// Job 5 through RinexDB, with the converter stand-in from its resources handing on to convbin.
+    /// Process Rinex through RinexDB, with the converter stand-in from its resources handing on to
+    /// convbin.
     /// </summary>
     public class ConversionTests
     {
